@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 
 using Q42.HueApi.Interfaces;
 using Q42.HueApi.Models.Bridge;
-using Q42.HueApi.Models.Groups;
 using Q42.HueApi;
 using Q42.HueApi.ColorConverters;
 using Q42.HueApi.ColorConverters.HSB;
@@ -34,7 +33,7 @@ namespace Q42Hue
 
             RegisterApp().GetAwaiter().GetResult();
 
-            SetTransitionTime(2000);
+            SetTransitionTime(2000).GetAwaiter().GetResult();
 
             return true;
 
@@ -57,7 +56,7 @@ namespace Q42Hue
 
         async Task RegisterApp()
         {
-            string ip = "192.168.0.100";
+            string ip = Environment.GetEnvironmentVariable("HUE_BRIDGE_IP") ?? "192.168.0.100";
             client = new LocalHueClient(ip);
 
             string key = "YOUR_HUE_APP_KEY";
@@ -70,7 +69,7 @@ namespace Q42Hue
 
             command.TurnOn().SetColor(new RGBColor(r, g, b));
 
-            HueResults result = await client.SendCommandAsync(command);
+            HueResults result = await client.SendCommandAsync(command).ConfigureAwait(false);
         }
 
         async Task SetTransitionTime(int time)
@@ -81,7 +80,7 @@ namespace Q42Hue
             else
                 command.TransitionTime = TimeSpan.Zero;
 
-            HueResults result = await client.SendCommandAsync(command);
+            HueResults result = await client.SendCommandAsync(command).ConfigureAwait(false);
         }
 
         float[] RGBToCIE(byte r, byte g, byte b)
