@@ -69,7 +69,7 @@ namespace Q42Hue
 
             command.TurnOn().SetColor(new RGBColor(r, g, b));
 
-            HueResults result = await client.SendCommandAsync(command).ConfigureAwait(false);
+            await client.SendCommandAsync(command).ConfigureAwait(false);
         }
 
         async Task SetTransitionTime(int time)
@@ -80,7 +80,7 @@ namespace Q42Hue
             else
                 command.TransitionTime = TimeSpan.Zero;
 
-            HueResults result = await client.SendCommandAsync(command).ConfigureAwait(false);
+            await client.SendCommandAsync(command).ConfigureAwait(false);
         }
 
         float[] RGBToCIE(byte r, byte g, byte b)
