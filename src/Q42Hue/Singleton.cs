@@ -114,7 +114,7 @@ namespace Q42Hue
         private float correctGamma(float colour)
         {
             if (colour > 0.04045)
-                return (float)Math.Pow((double)((colour + 0.055f) / (1.055f)), 2.4f);
+                return (float)Math.Pow((colour + 0.055f) / (1.055f), 2.4f);
             else
                 return colour / 12.92F;
         }
